@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UIElements;
+using UnityEngine.UI;
+
+public class Counter : MonoBehaviour
+{
+    [SerializeField] UIDocument document;
+    [SerializeField] Image chara;
+
+    [SerializeField] ImageDownloader downloader;
+
+    [SerializeField] Counter_Editor load;
+
+    private void Start()
+    {
+        VisualElement html = document.rootVisualElement;
+        var rectControl = html.Q<RectField>("Counter_control");
+        rectControl.RegisterValueChangedCallback(evt => { RectChange(evt.newValue); });
+
+        var loadRoman = html.Q<Button>("Counter_pick");
+        loadRoman.RegisterCallback<ClickEvent>(evt => { load.OpenFileBrowser(); });
+
+        var buttonDownload = html.Q<Button>("Counter_download");
+        buttonDownload.RegisterCallback<ClickEvent>(evt => { downloader.DownloadNewCounter(); });
+    }
+
+    void RectChange(Rect value)
+    {
+        RectTransform rT = chara.rectTransform;
+        rT.localPosition = new Vector2((int)value.x, (int)value.y);
+        rT.sizeDelta = new Vector2(value.width, value.height);
+    }
+}
