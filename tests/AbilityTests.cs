@@ -16,6 +16,7 @@ public class AbilityTests
     [Fact]
     public void AbilityCodeJoinsCountedAbilitiesWithTextChangerRules()
     {
+        Main<Foldout>("AB_3").value = true;
         scene.Send("AB_Code_Count 2");
         Main<TextField>("AB_1_Name").value = "**Fire**\n*Ball*";
         Main<TextField>("AB_1_Details").value = "Deals\n**big** damage";
@@ -23,6 +24,7 @@ public class AbilityTests
         scene.Send("AB_3_Name Unused");
 
         Assert.Equal("<u><b><b>Fire</b> <i>Ball</i></b></u>\nDeals\n<b>big</b> damage\n\n<u><b>???</b></u>\nHeals", Main<Label>("AB_FULL").text);
+        Assert.Equal((DisplayStyle.Flex, DisplayStyle.None, false), (Main<Foldout>("AB_2").style.display, Main<Foldout>("AB_3").style.display, Main<Foldout>("AB_3").value));
     }
 
     [Fact]
@@ -35,18 +37,6 @@ public class AbilityTests
         Assert.Equal("<u><b>Fire</b></u>\n", GUIUtility.systemCopyBuffer);
         scene.Send("Note_Copy");
         Assert.Equal("<u><b>Primary Notes:</b></u>\nOnce a turn", GUIUtility.systemCopyBuffer);
-    }
-
-    [Fact]
-    public void CountHidesFoldoutsAndClosesThoseItHid()
-    {
-        var second = Main<Foldout>("AB_2");
-        scene.Send("AB_Code_Count 3");
-        second.value = true;
-
-        scene.Send("AB_Code_Count 1");
-        Assert.Equal((DisplayStyle.None, false), (second.style.display, second.value));
-        Assert.Equal(DisplayStyle.None, Main<Foldout>("AB_3").style.display);
     }
 
     [Fact]

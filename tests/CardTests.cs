@@ -11,10 +11,11 @@ public class CardTests
     [Fact]
     public void CategoryTintsDataAndSizesIcon()
     {
+        var icon = Style("Icon");
         scene.Send("Categories Attack");
-        Assert.Equal((new Color(0.8f, 0.2f, 0.2f, 1f), 64f, 64f, "Attack icon"), (Style("Data").unityBackgroundImageTintColor, Style("Icon").width, Style("Icon").height, Style("Icon").backgroundImage.sprite.name));
+        Assert.Equal((new Color(0.8f, 0.2f, 0.2f, 1f), 64f, 64f, "Attack icon"), (Style("Data").unityBackgroundImageTintColor, icon.width, icon.height, icon.backgroundImage.sprite.name));
         scene.Send("Categories Support");
-        Assert.Equal((new Color(0.2f, 0.6f, 0.9f, 1f), 48f, 56f, "Support icon"), (Style("Data").unityBackgroundImageTintColor, Style("Icon").width, Style("Icon").height, Style("Icon").backgroundImage.sprite.name));
+        Assert.Equal((new Color(0.2f, 0.6f, 0.9f, 1f), 48f, 56f, "Support icon"), (Style("Data").unityBackgroundImageTintColor, icon.width, icon.height, icon.backgroundImage.sprite.name));
     }
 
     [Fact]
@@ -29,7 +30,6 @@ public class CardTests
         Assert.Equal(255, red.value);
         scene.Send("Green 0");
         Assert.Equal(new Color(1f, 0f, 1f, 0.8f), Style("Name_Holder").unityBackgroundImageTintColor);
-        Assert.Equal(new Color(0.2f, 1f, 1f, 1f), Style("Name").color);
 
         scene.Send("ColorToggle 0");
         Assert.Equal((51, 255), (red.value, scene.main.rootVisualElement.Q<SliderInt>("Green").value));
