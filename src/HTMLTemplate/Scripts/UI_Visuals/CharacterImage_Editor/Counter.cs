@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UIElements;
 using UnityEngine.UI;
+using Image = UnityEngine.UI.Image;
+using Button = UnityEngine.UIElements.Button;
 
 public class Counter : MonoBehaviour
 {
@@ -22,6 +24,9 @@ public class Counter : MonoBehaviour
 
         var buttonDownload = html.Q<Button>("Counter_download");
         buttonDownload.RegisterCallback<ClickEvent>(evt => { downloader.DownloadNewCounter(); });
+
+        var cardDownload = html.Q<Button>("Card_download");
+        cardDownload.RegisterCallback<ClickEvent>(evt => { downloader.DownloadNewCard(); });
     }
 
     void RectChange(Rect value)
