@@ -20,6 +20,10 @@ namespace UnityEngine
         public string name;
 
         public override string ToString() => name;
+
+        public static void Destroy(Object obj)
+        {
+        }
     }
 
     public class MonoBehaviour : Object

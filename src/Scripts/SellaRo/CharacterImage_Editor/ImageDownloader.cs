@@ -12,11 +12,13 @@ public class ImageDownloader : MonoBehaviour
     {
         var tex2d = TextureTo2D(cardTexture);
         File.WriteAllBytes(Path.Combine(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), "Downloads"), "card.png"), tex2d.EncodeToPNG());
+        Destroy(tex2d);
     }
     public void DownloadNewCounter()
     {
         var tex2d = TextureTo2D(counterTexture);
         File.WriteAllBytes(Path.Combine(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), "Downloads"), "counter.png"), tex2d.EncodeToPNG());
+        Destroy(tex2d);
     }
 
     Texture2D TextureTo2D(Texture texture)
@@ -29,6 +31,7 @@ public class ImageDownloader : MonoBehaviour
         texture2D.Apply();
         RenderTexture.active = null;
         renderTexture.Release();
+        Destroy(renderTexture);
 
         return texture2D;
     }
