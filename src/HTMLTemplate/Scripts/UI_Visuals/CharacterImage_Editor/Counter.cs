@@ -19,8 +19,8 @@ public class Counter : MonoBehaviour
         var rectControl = html.Q<RectField>("Counter_control");
         rectControl.RegisterValueChangedCallback(evt => { RectChange(evt.newValue); });
 
-        var loadRoman = html.Q<Button>("Counter_pick");
-        loadRoman.RegisterCallback<ClickEvent>(evt => { load.OpenFileBrowser(); });
+        var buttonPick = html.Q<Button>("Counter_pick");
+        buttonPick.RegisterCallback<ClickEvent>(evt => { load.OpenFileBrowser(); });
 
         var buttonDownload = html.Q<Button>("Counter_download");
         buttonDownload.RegisterCallback<ClickEvent>(evt => { downloader.DownloadNewCounter(); });
